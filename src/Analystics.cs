@@ -60,7 +60,7 @@ class Analystics
 			}
 			// Sends a JSON array with one object per id, in the order of ids; duplicate ids give
 			// duplicate entries.
-			var json = SimpleJSON.Serialize(products);
+			var json = __Json.Serialize(products);
 			mJava.CallStatic("sendViewCharges", pageName, json);
 		}
 	}
@@ -78,7 +78,7 @@ class Analystics
 			product.Add("index", ""+item.chargeId);
 			product.Add("price", ""+item.gpPrice);
 			// Sends a single JSON object here, not the array that SendViewCharges sends.
-			string json = SimpleJSON.Serialize(product);
+			string json = __Json.Serialize(product);
 			mJava.CallStatic("sendCallCharge", pageName, json);
 		}
 	}
@@ -92,7 +92,7 @@ class Analystics
 			product.Add("name", item.displayName);
 			product.Add("index", ""+item.chargeId);
 			product.Add("price", ""+item.gpPrice);
-			string json = SimpleJSON.Serialize(product);
+			string json = __Json.Serialize(product);
 			mJava.CallStatic("sendChargeSuccess", pageName, json);
 		}
 	}

@@ -32,7 +32,7 @@ public class GameShowData
     {
         try
         {
-            var json = SimpleJSON.Deserialize(data) as Dictionary<string, object>;
+            var json = __Json.Deserialize(data) as Dictionary<string, object>;
             var result = new GameShowData();
             result.id = int.Parse(json["id"].ToString());
             result.title = TryGetForDic(json, "title", "");

@@ -69,6 +69,10 @@ public class JALDELIX
                 user = new User();
                 log = new __LogSender();
                 payment.Init();
+                analys.Init();
+                push.Init();
+                user.Init();
+                log.Init();
                 // A missing U3DPayConfig only produces an error log. Init still finishes, and the
                 // charge points stay unconfigured.
                 if (GameObject.FindObjectOfType<U3DPayConfig>() == null)
@@ -355,9 +359,8 @@ public class JALDELIX
             val = serverDynamicData[key];
         }
         float vv = -1;
-        // float.TryParse here uses the current culture, so a decimal separator that differs from
-        // the device locale fails to parse and the default is kept.
-        if (float.TryParse(val, out vv))
+        // The server writes "1.5" whatever the device's language, so the invariant culture reads it.
+        if (float.TryParse(val, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out vv))
         {
             deaultVal = vv;
         }
@@ -451,9 +454,8 @@ public class JALDELIX
     //注意：需要unity 5.0以上版本
     public static void ShareTwitter(System.Action<bool> result,string imagePath="")
     {
-        // This is a case-insensitive string comparison, not a numeric one. "2019.4" sorts below
-        // "5.0" and is rejected, while "10.0" also sorts below "5.0".
-        if (string.Compare(Application.unityVersion, "5.0", true)>=0) {
+        // The major version is compared as a number, so "2019.4" passes and "4.7" does not.
+        if (int.Parse(Application.unityVersion.Split('.')[0]) >= 5) {
             user.shareTwitter(result, imagePath);
         }
         else 
@@ -497,9 +499,8 @@ public class JALDELIX
     //不弹出分享对话框，直接分享到FackBook,成功返回true，失败返回false,
     public static void ShareFacebookSlient(System.Action<bool> result, string imagePath="")
     {
-        // This uses the same string comparison of unityVersion as ShareTwitter, with the same
-        // ordering caveat.
-        if (string.Compare(Application.unityVersion, "5.0", true) >= 0) {
+        // The same numeric check of the major version as ShareTwitter.
+        if (int.Parse(Application.unityVersion.Split('.')[0]) >= 5) {
             user.shareFackbookSlient(result, imagePath);
         }else {
             Debug.Log("facebook分享目前支持5.0以上unity打包");

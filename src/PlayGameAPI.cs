@@ -5,18 +5,44 @@ using System;
 public class PlayGameAPI
 {
 	
+    static AndroidJavaClass mJava;
+    static OnPlayGameSDKCallback mCallback;
+
     /// <summary>
-    /// Always returns null; any code using the result has to handle that.
+    /// Null in the editor; any code using the result has to handle that.
     /// </summary>
     static AndroidJavaClass getJava(){
-		return null;
+		if (mJava == null && !Application.isEditor)
+			mJava = new AndroidJavaClass("com.games.gp.sdks.playgame.PlayGameAPI");
+		return mJava;
     }
 
 	/// <summary>
-	/// The callback is never invoked, so code waiting on silent login will not continue.
+	/// The one receiver of Play Games events, made on first use; Java gets its name.
+	/// </summary>
+	static OnPlayGameSDKCallback getCallback(){
+		if (mCallback == null)
+			mCallback = new GameObject("OnPlayGameSDKCallback").AddComponent<OnPlayGameSDKCallback>();
+		return mCallback;
+	}
+
+	/// <summary>
+	/// A one-shot receiver whose OnResult ("1" = true) answers the callback.
+	/// </summary>
+	static string shareResultName(string prefix, System.Action<bool> callback){
+		var goPlatform = new GameObject(prefix + System.DateTime.Now.Ticks);
+		goPlatform.AddComponent<OnShareResult>().callback = callback;
+		return goPlatform.name;
+	}
+
+	/// <summary>
+	/// Java answers the silent login through the callback.
 	/// </summary>
 	public static void Init(OnPlayGameGlobalListener listener, System.Action<bool> slientLoginCallback){
 		Debug.Log(" PlayGameAPI Init");
+		getCallback().mGlobalListener = listener;
+		if (getJava() != null)
+			getJava().CallStatic("init", getCallback().name, shareResultName("PlayGame_Init_Result_", slientLoginCallback));
     }
 
 	public PlayGameAPI(){
@@ -34,6 +60,8 @@ public class PlayGameAPI
         /// </summary>
         public static void loginPlayGame(System.Action<bool> callback){
 			Debug.Log("loginPlayGame");
+			if (getJava() != null)
+				getJava().CallStatic("loginPlayGame", shareResultName("PlayGame_Login_Result_", callback));
         }
 
 		/// <summary>
@@ -41,6 +69,15 @@ public class PlayGameAPI
 		/// </summary>
 		public static void logoutPlayGame(System.Action<bool, string> _callback){
 			Debug.Log("logoutPlayGame");
+			if (getJava() == null)
+				return;
+			var goPlatform = new GameObject("PlayGame_Logout_Result_" + System.DateTime.Now.Ticks);
+			goPlatform.AddComponent<OnStringResult>().callback = delegate(string data)
+			{
+				SDKMessage message = SDKMessage.Parse(data);
+				_callback(message.status == 1, message.data);
+			};
+			getJava().CallStatic("logoutPlayGame", goPlatform.name);
 		}
     }
 
@@ -54,6 +91,7 @@ public class PlayGameAPI
         /// <param name="listener">所有相关回到通知监听</param>
         public static void startQuickGame(int minOtherPlayer, int maxOtherPlayer, OnPlayGameListener listener){
 			Debug.Log("startQuickGame");
+			start(listener, "startQuickGame", minOtherPlayer, maxOtherPlayer);
         }
 
         /// <summary>
@@ -61,6 +99,7 @@ public class PlayGameAPI
         /// </summary>
         public static void startInvite(int minOtherPlayer, int maxOtherPlayer, OnPlayGameListener listener){
 			Debug.Log("startInvite");
+			start(listener, "startInvite", minOtherPlayer, maxOtherPlayer);
         }
 
         /// <summary>
@@ -68,12 +107,14 @@ public class PlayGameAPI
         /// </summary>
         public static void startSeeInvites(OnPlayGameListener listener){
 			Debug.Log("startSeeInvites");
+			start(listener, "startSeeInvites");
         }
         /// <summary>
         /// 被邀请进入某个房间, google 需要
         /// </summary>
         public static void startAcceptInvites(string invitorId, OnPlayGameListener listener){
 			Debug.Log("startAcceptInvites");
+			start(listener, "startAcceptInvites", invitorId);
         }
 
         /// <summary>
@@ -81,12 +122,28 @@ public class PlayGameAPI
         /// </summary>
         public static void startLeaveRoom(){
 			Debug.Log("startLeaveRoom");
+			if (getJava() != null)
+				getJava().CallStatic("startLeaveRoom");
         }
+
+		/// <summary>
+		/// The listener goes on the receiver, whose name Java gets after the arguments.
+		/// </summary>
+		static void start(OnPlayGameListener listener, string method, params object[] args){
+			getCallback().mListener = listener;
+			if (getJava() == null)
+				return;
+			var javaArgs = new List<object>(args);
+			javaArgs.Add(getCallback().name);
+			getJava().CallStatic(method, javaArgs.ToArray());
+		}
 		/// <summary>
 		/// 向个人发送消息
 		/// </summary>
 		public static void sendMessageToPlayer(string playerId, string message){
 			Debug.Log("sendMessageToPlayer3");
+			if (getJava() != null)
+				getJava().CallStatic("sendMessageToPlayer", playerId, message);
 		}
 
 		/// <summary>
@@ -95,6 +152,8 @@ public class PlayGameAPI
 		/// </summary>
 		public static void sendMessageToPlayer(string playerId, byte message){
 			Debug.Log("sendMessageToPlayer");
+			if (getJava() != null)
+				getJava().CallStatic("sendMessageToPlayer", playerId, message);
 		}
 
 		/// <summary>
@@ -102,6 +161,8 @@ public class PlayGameAPI
 		/// </summary>
 		public static void sendMessageToPlayer(string playerId, byte[] messages){
 			Debug.Log("sendMessageToPlayer2");
+			if (getJava() != null)
+				getJava().CallStatic("sendMessageToPlayer", playerId, messages);
 		}
 
 		/// <summary>
@@ -109,10 +170,14 @@ public class PlayGameAPI
 		/// </summary>
 		public static void sendMessageToRoom(string message){
 			Debug.Log("sendMessageToRoom3");
+			if (getJava() != null)
+				getJava().CallStatic("sendMessageToRoom", message);
 		}
 
 		public static void sendMessageToRoom(byte message){
 			Debug.Log("sendMessageToRoom1");
+			if (getJava() != null)
+				getJava().CallStatic("sendMessageToRoom", message);
 		}
 
 		/// <summary>
@@ -120,28 +185,29 @@ public class PlayGameAPI
 		/// </summary>
 		public static void sendMessageToRoom(byte[] messages){
 			Debug.Log("sendMessageToRoom");
+			if (getJava() != null)
+				getJava().CallStatic("sendMessageToRoom", messages);
 		}
 	}
 
 	/// <summary>
-	/// The internal fields are what the callback object invokes; the public events below never
-	/// assign them.
+	/// The internal fields are what the callback object invokes; the public events below add to
+	/// and remove from them.
 	/// </summary>
 	public static class GlobalDelegate{
 		internal static Action<string, string> ___OnInvitationReceivedDelegate;
 		internal static Action<string> ___OnInvitationRemovedDelegate;
 		internal static Action<string, string, PlayGameUserInfo> ___OnGetPlayerIdDelegate;
 
-		/// <summary>
-		/// add and remove only log, so subscribing through this event never connects a handler.
-		/// </summary>
 		public static event Action<string, string> OnInvitationReceivedDelegate
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnInvitationReceivedDelegate add");
+				___OnInvitationReceivedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnInvitationReceivedDelegate remove");
+				___OnInvitationReceivedDelegate -= value;
 			}
 		}
 
@@ -149,9 +215,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnInvitationRemovedDelegate add");
+				___OnInvitationRemovedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnInvitationRemovedDelegate remove");
+				___OnInvitationRemovedDelegate -= value;
 			}
 		}
 
@@ -159,17 +227,18 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnGetPlayerIdDelegate add");
+				___OnGetPlayerIdDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnGetPlayerIdDelegate remove");
+				___OnGetPlayerIdDelegate -= value;
 			}
 		}
 
 	}
 
 	/// <summary>
-	/// These fields stay null unless assigned inside the assembly, since the public events never
-	/// set them.
+	/// These fields are set through the public events below.
 	/// </summary>
 	public static class GameDelegate{
 		internal static Action ___OnNoLoginDelegate;
@@ -189,16 +258,15 @@ public class PlayGameAPI
 		internal static Action<string, string, string> ___OnMessageDelegate;
 		internal static Action<string> ___OnErrorDelegate;
 
-		/// <summary>
-		/// Subscribing only writes a log line; handlers added here are never called.
-		/// </summary>
 		public static event Action OnNoLoginDelegate
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnNoLoginDelegate add");
+				___OnNoLoginDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnNoLoginDelegate remove");
+				___OnNoLoginDelegate -= value;
 			}
 		}
 
@@ -206,9 +274,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnInRoomErrorDelegate add");
+				___OnInRoomErrorDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnInRoomErrorDelegate remove");
+				___OnInRoomErrorDelegate -= value;
 			}
 		}
 
@@ -217,9 +287,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnRoomCreatedDelegate add");
+				___OnRoomCreatedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnRoomCreatedDelegate remove");
+				___OnRoomCreatedDelegate -= value;
 			}
 		}
 
@@ -227,9 +299,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnPeerJoinedDelegate add");
+				___OnPeerJoinedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnPeerJoinedDelegate remove");
+				___OnPeerJoinedDelegate -= value;
 			}
 		}
 
@@ -237,9 +311,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnRoomConnectingDelegate add");
+				___OnRoomConnectingDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnRoomConnectingDelegate remove");
+				___OnRoomConnectingDelegate -= value;
 			}
 		}
 
@@ -247,9 +323,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnConnectedToRoomDelegate add");
+				___OnConnectedToRoomDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnConnectedToRoomDelegate remove");
+				___OnConnectedToRoomDelegate -= value;
 			}
 		}
 
@@ -257,9 +335,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnPeersConnectedDelegate add");
+				___OnPeersConnectedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnPeersConnectedDelegate remove");
+				___OnPeersConnectedDelegate -= value;
 			}
 		}
 
@@ -267,9 +347,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnRoomConnectedDelegate add");
+				___OnRoomConnectedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnRoomConnectedDelegate remove");
+				___OnRoomConnectedDelegate -= value;
 			}
 		}
 
@@ -277,9 +359,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnGameStartDelegate add");
+				___OnGameStartDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnGameStartDelegate remove");
+				___OnGameStartDelegate -= value;
 			}
 		}
 
@@ -288,9 +372,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnPeerLeftDelegate add");
+				___OnPeerLeftDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnPeerLeftDelegate remove");
+				___OnPeerLeftDelegate -= value;
 			}
 		}
 
@@ -298,9 +384,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnPeersDisconnectedDelegate add");
+				___OnPeersDisconnectedDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnPeersDisconnectedDelegate remove");
+				___OnPeersDisconnectedDelegate -= value;
 			}
 		}
 
@@ -308,9 +396,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnJoinedRoomDelegate add");
+				___OnJoinedRoomDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnJoinedRoomDelegate remove");
+				___OnJoinedRoomDelegate -= value;
 			}
 		}
 
@@ -318,9 +408,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnLeftRoomDelegate add");
+				___OnLeftRoomDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnLeftRoomDelegate remove");
+				___OnLeftRoomDelegate -= value;
 			}
 		}
 
@@ -328,9 +420,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnDisconnectedFromRoomDelegate add");
+				___OnDisconnectedFromRoomDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnDisconnectedFromRoomDelegate remove");
+				___OnDisconnectedFromRoomDelegate -= value;
 			}
 		}
 
@@ -338,9 +432,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnMessageDelegate add");
+				___OnMessageDelegate += value;
 			}
 			remove{
 				Debug.Log(" PlayGameAPI OnMessageDelegate remove");
+				___OnMessageDelegate -= value;
 			}
 		}
 
@@ -348,11 +444,11 @@ public class PlayGameAPI
 		{
 			add{
 				Debug.Log(" PlayGameAPI OnErrorDelegate add");
+				___OnErrorDelegate += value;
 			}
 			remove{
-				// The remove log names OnMessageDelegate, so removals from this event appear under
-				// that name in the log.
-				Debug.Log(" PlayGameAPI OnMessageDelegate remove");
+				Debug.Log(" PlayGameAPI OnErrorDelegate remove");
+				___OnErrorDelegate -= value;
 			}
 		}
 	}

@@ -27,7 +27,7 @@ class SDKCallbackInf : MonoBehaviour {
         PrintLog("giveUserReward:" + data);
         if (string.IsNullOrEmpty(data)) return;
 
-        var json = Json.Deserialize(data) as Dictionary<string, object>;
+        var json = __Json.Deserialize(data) as Dictionary<string, object>;
         if (json == null) {
             Debug.LogError("解析出来的数据 = " + json);
             return;
@@ -135,7 +135,7 @@ class SDKCallbackInf : MonoBehaviour {
 
     //---------通用callback------------
     internal void commonMethod(string data) {
-        Dictionary<string, object> json = Json.Deserialize(data) as Dictionary<string, object>;
+        Dictionary<string, object> json = __Json.Deserialize(data) as Dictionary<string, object>;
         string method = json["method"].ToString();
         string param = json["param"].ToString();
         PrintLog("commonMethod:" + method + "," + param);
@@ -149,7 +149,7 @@ class SDKCallbackInf : MonoBehaviour {
             // The raw text is stored before parsing, so it is kept even when it is not a JSON
             // object.
             JALDELIX.serverControlData = data;
-            Dictionary<string, object> json = Json.Deserialize(data) as Dictionary<string, object>;
+            Dictionary<string, object> json = __Json.Deserialize(data) as Dictionary<string, object>;
             if (json != null && json.ContainsKey("param")) {
                 Dictionary<string, object> param = json["param"] as Dictionary<string, object>;
                 ParseParam(param);

@@ -27,7 +27,7 @@ class U3DPayCallback : MonoBehaviour {
         string goodsId = "";
         string msg = "";
         // Fails soft: unreadable JSON or missing keys still raise the event, with empty strings.
-        var pams = Json.Deserialize(data) as Dictionary<string, object>;
+        var pams = __Json.Deserialize(data) as Dictionary<string, object>;
         if (pams != null) {
             goodsId = pams.ContainsKey("goodsId") ? pams["goodsId"].ToString() : "";
             msg = pams.ContainsKey("msg") ? pams["msg"].ToString() : "";

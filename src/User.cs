@@ -36,7 +36,7 @@ public class User
                 Debug.LogError("isHorizontal=" + isHorizontal);
                 // Argument order (activity, orientation, getter, receiver name) must match the
                 // Java signature.
-                mJava.CallStatic("initAPI", activity, isHorizontal, new SDKGetterInf(), j.name);
+                mJava.CallStatic("initAPI", activity, isHorizontal, new SDKGetterInf { callback = JALDELIX.mInf }, j.name);
             }
         }
     }
