@@ -105,10 +105,7 @@ class Payment
             _callback(false);
             return;
         }
-        var goPlatform = new GameObject("CheckMonthValidate_Result_" + System.DateTime.Now.Ticks);
-        var callCB = goPlatform.AddComponent<OnShareResult>();
-        callCB.callback = _callback;
-        mJava.CallStatic("checkMonthValidate", StoreName(item), goPlatform.name);
+        mJava.CallStatic("checkMonthValidate", StoreName(item), OnShareResult.Create("CheckMonthValidate_Result_", _callback));
     }
 
     /// <summary>

@@ -27,22 +27,13 @@ public class PlayGameAPI
 	}
 
 	/// <summary>
-	/// A one-shot receiver whose OnResult ("1" = true) answers the callback.
-	/// </summary>
-	static string shareResultName(string prefix, System.Action<bool> callback){
-		var goPlatform = new GameObject(prefix + System.DateTime.Now.Ticks);
-		goPlatform.AddComponent<OnShareResult>().callback = callback;
-		return goPlatform.name;
-	}
-
-	/// <summary>
 	/// Java answers the silent login through the callback.
 	/// </summary>
 	public static void Init(OnPlayGameGlobalListener listener, System.Action<bool> slientLoginCallback){
 		Debug.Log(" PlayGameAPI Init");
 		getCallback().mGlobalListener = listener;
 		if (getJava() != null)
-			getJava().CallStatic("init", getCallback().name, shareResultName("PlayGame_Init_Result_", slientLoginCallback));
+			getJava().CallStatic("init", getCallback().name, OnShareResult.Create("PlayGame_Init_Result_", slientLoginCallback));
     }
 
 	public PlayGameAPI(){
@@ -61,7 +52,7 @@ public class PlayGameAPI
         public static void loginPlayGame(System.Action<bool> callback){
 			Debug.Log("loginPlayGame");
 			if (getJava() != null)
-				getJava().CallStatic("loginPlayGame", shareResultName("PlayGame_Login_Result_", callback));
+				getJava().CallStatic("loginPlayGame", OnShareResult.Create("PlayGame_Login_Result_", callback));
         }
 
 		/// <summary>

@@ -105,6 +105,15 @@ internal class OnShareResult : MonoBehaviour
 		DontDestroyOnLoad (gameObject);
 	}
 
+	/// <summary>
+	/// Makes a one-shot receiver for the callback and gives its name, to which Java answers.
+	/// </summary>
+	internal static string Create (string prefix, Action<bool> callback)
+	{
+		var goPlatform = new GameObject (prefix + DateTime.Now.Ticks);
+		goPlatform.AddComponent<OnShareResult> ().callback = callback;
+		return goPlatform.name;
+	}
 }
 
 internal class OnStringResult : MonoBehaviour {

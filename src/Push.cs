@@ -42,22 +42,14 @@ class Push
     {
         if (Application.isEditor) return;
         if (mJava == null) return;
-        mJava.CallStatic("showBanner", position, bottom, ShareResultName("ShowBanner_Result_", resultCB));
+        mJava.CallStatic("showBanner", position, bottom, OnShareResult.Create("ShowBanner_Result_", resultCB));
     }
 
     public void ShowNative(int position, int xOfLeft, int yOfBottom, int sizeOfHeight, Action<bool> _callback, int bgColor)
     {
         if (Application.isEditor) return;
         if (mJava == null) return;
-        mJava.CallStatic("showNative", position, xOfLeft, yOfBottom, sizeOfHeight, bgColor, ShareResultName("ShowNative_Result_", _callback));
-    }
-
-    // A one-shot receiver whose OnResult ("1" = shown) answers the callback.
-    static string ShareResultName(string prefix, Action<bool> callback)
-    {
-        var goPlatform = new GameObject(prefix + System.DateTime.Now.Ticks);
-        goPlatform.AddComponent<OnShareResult>().callback = callback;
-        return goPlatform.name;
+        mJava.CallStatic("showNative", position, xOfLeft, yOfBottom, sizeOfHeight, bgColor, OnShareResult.Create("ShowNative_Result_", _callback));
     }
 
     public void HideNative()

@@ -172,7 +172,7 @@ public class UserTests : PhoneTest
     }
 
     [Fact]
-    public void The_editor_test_server_gets_the_form_and_its_reply_reaches_the_callback()
+    public async Task The_editor_test_server_gets_the_form_and_its_reply_reaches_the_callback()
     {
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
@@ -201,7 +201,7 @@ public class UserTests : PhoneTest
             string answer = null;
             JALDELIX.user.updateUserInfo("Neo", "555", (ok, data) => answer = ok + " " + data);
 
-            Assert.Equal("POST http://api.gameserver.example/user/updateUser HTTP/1.1 channel_id=9000000&app_id=0&guid=&version=1&unlock=1&nickname=Neo&phone=555", request.Result);
+            Assert.Equal("POST http://api.gameserver.example/user/updateUser HTTP/1.1 channel_id=9000000&app_id=0&guid=&version=1&unlock=1&nickname=Neo&phone=555", await request);
             Assert.Equal("True {\"status\":1}", answer);
         }
         finally
