@@ -85,7 +85,7 @@ public class JALDELIX
             }
             catch (System.Exception e)
             {
-                Debug.LogError("Init JALDELIX Fail");
+                Debug.LogError("Init JALDELIX Fail: " + e);
                 
             }
 

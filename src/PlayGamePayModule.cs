@@ -194,6 +194,7 @@ public class ServerTest :  MonoBehaviour {
 
 			yield return www;
 			callback (www.text);
+			www.Dispose ();
 		}
 
 	}

@@ -66,7 +66,7 @@ public class ThirdUser
 	/// 打印用户信息
 	/// </summary>
 	/// <returns>User's ToString</returns>
-    public string ToString()
+    public override string ToString()
     {
         StringBuilder builder = new StringBuilder();
         builder.AppendLine("id=" + id);

@@ -52,7 +52,7 @@ class U3DAdResultCallback : MonoBehaviour {
         Debug.LogError("OnCD:" + data);
         string[] info = data.Split('_');
         int type = int.Parse(info[0]);
-        float sCDTime = float.Parse(info[1]);
+        float sCDTime = float.Parse(info[1], System.Globalization.CultureInfo.InvariantCulture);
         if (OnResultEvt != null) OnResultEvt(false, (PushType)type, AdPlayResultCode.CD, sCDTime);
     }
 
@@ -63,7 +63,7 @@ class U3DAdResultCallback : MonoBehaviour {
         Debug.LogError("OnQUARORIOWallReward:" + data);
         string[] info = data.Split('_');
         int type = int.Parse(info[0]);
-        float value = float.Parse(info[1]);
+        float value = float.Parse(info[1], System.Globalization.CultureInfo.InvariantCulture);
         if (OnResultEvt != null) OnResultEvt(true, (PushType)type, AdPlayResultCode.成功, value);
     }
 

@@ -114,8 +114,7 @@ public class User
 
         try
         {
-            // A parse exception reports failure, but a reply that is not a JSON object invokes no
-            // callback at all.
+            // A parse exception or a reply that is not a JSON object reports failure.
             var jo = __Json.Deserialize(data) as Dictionary<string, object>;
             if (jo != null)
             {
@@ -130,6 +129,10 @@ public class User
                 {
                     mUpdateNicknameCallback(false, data);
                 }
+            }
+            else
+            {
+                mUpdateNicknameCallback(false, data);
             }
         }
         catch
@@ -198,8 +201,8 @@ public class User
             Debug.LogError("解析出来的数据 = " + jo);
             return;
         }
-        // A missing "status" key throws here instead of failing softly.
-        if (jo["status"]+""== "0")
+        // A missing "status" key fails like status 0.
+        if (!jo.ContainsKey("status") || jo["status"]+""== "0")
         {
             callback(null, null);
             return;
@@ -227,9 +230,11 @@ public class User
         for (var i = 0; i < wa.Length; i++)
         {
             var wall = wa[i].ToString();
-            // An entry with fewer than three parts throws IndexOutOfRange; an unparsable part
-            // stays 0 because TryParse writes 0 on failure.
+            // An entry with fewer than three parts is left out; an unparsable part stays 0
+            // because TryParse writes 0 on failure.
             var datas = wall.Split('_');
+            if (datas.Length < 3)
+                continue;
             itype = -1;
             idd = -1;
             count = -1;
@@ -330,9 +335,9 @@ public class User
             return;
         if(mJava == null)
             return;
-        // The receiver name is fixed, so two overlapping friend requests create objects with the
-        // same name.
-        var goPlatform = new GameObject("Get_Facebook_Friends_Callback_");
+        // The tick suffix gives each request its own receiver name, so overlapping friend requests
+        // do not collide.
+        var goPlatform = new GameObject("Get_Facebook_Friends_Callback_" + System.DateTime.Now.Ticks);
         var callCB = goPlatform.AddComponent<OnStringResult>();
         callCB.callback = delegate(string ret)
         {
@@ -602,8 +607,8 @@ public class User
 		    callbackId = goPlatform.name;
         }
         // Local time with a 24-hour clock, for example 2:05 pm becomes "... 14:05:00"; the format
-        // must match what the Java side parses.
-        var date = time.ToString("yyyy-MM-dd HH:mm:ss");
+        // must match what the Java side parses, so it does not follow the device's culture.
+        var date = time.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         mJava.CallStatic("sendPushAtTime", title, message, date, callbackId);
     }
 

@@ -20,7 +20,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : System.IDisposable
     {
         public WWW(string url, WWWForm form)
         {
@@ -32,5 +32,10 @@ namespace UnityEngine
         }
 
         public string text { get; private set; }
+
+        // The reply is read in full when the request is made, so nothing is held afterwards.
+        public void Dispose()
+        {
+        }
     }
 }

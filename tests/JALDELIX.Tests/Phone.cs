@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -31,6 +32,7 @@ class Game : SDKCallback
 public abstract class PhoneTest : IDisposable
 {
     internal static readonly Game game = new Game();
+    static readonly CultureInfo culture = CultureInfo.CurrentCulture;
     static bool started;
 
     protected PhoneTest()
@@ -56,6 +58,7 @@ public abstract class PhoneTest : IDisposable
     {
         Application.isEditor = false;
         AndroidJavaObject.javaSide = null;
+        CultureInfo.CurrentCulture = culture;
     }
 
     protected static int Mark()

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,7 +14,8 @@ public class PushTests : PhoneTest
         Assert.Equal(4, Last("showAdAndVideo")[0]);
         Send("U3DAdResultCallback", "OnSuccess", "1");
         JALDELIX.ShowAdAndVideo(5, (ok, type, code, seconds) => results.Add(ok + " " + type + " " + code + " " + seconds));
-        Send("U3DAdResultCallback", "OnCD", "1_30");
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Send("U3DAdResultCallback", "OnCD", "1_30.5");
         Send("U3DAdResultCallback", "OnFail", "0");
         Assert.Equal(new[] { "True Video 成功 0", "False Video CD 30" }, results);
 

@@ -97,16 +97,8 @@ public class SdkTests : PhoneTest
     public void A_float_parameter_reads_the_same_on_a_comma_decimal_phone()
     {
         Send("JavaCallback11", "onGotPackListData", "{\"param\":{\"ratio\":\"1.5\"}}");
-        CultureInfo before = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
-        {
-            Assert.Equal(1.5f, JALDELIX.GetServerParamF("ratio", 0));
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = before;
-        }
+        Assert.Equal(1.5f, JALDELIX.GetServerParamF("ratio", 0));
     }
 
     [Fact]

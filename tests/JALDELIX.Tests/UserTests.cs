@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -162,9 +163,10 @@ public class UserTests : PhoneTest
     }
 
     [Fact]
-    public void A_push_reply_that_cannot_be_read_answers_minus_1()
+    public void A_push_time_ignores_the_phone_culture_and_an_unreadable_reply_answers_minus_1()
     {
         int id = 0;
+        CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
         JALDELIX.sendPushAtTime("Title", "Come back", new DateTime(2027, 1, 2, 14, 5, 0), v => id = v);
         Assert.Equal("2027-01-02 14:05:00", Last("sendPushAtTime")[2]);
         Answer("sendPushAtTime", "not json");
