@@ -41,13 +41,13 @@ internal class __LogSender
     {
         // The same log type must be passed to InitLog and SendLog. The setters in between fill the
         // record that InitLog opened.
-        InitLog(8);
+        InitLog(_LogType.页面跳转日志);
         // pv记录 页面操作：1 按钮跳转：2,
         this.SetPageType(isPage ? 1 : 2);
         this.SetPageFrom(from);
         this.SetPageTo(to);
         this.SetPageRemark(mark);
-        SendLog(8);
+        SendLog(_LogType.页面跳转日志);
     }
 
     public void SendStartGameLog()
@@ -70,7 +70,7 @@ internal class __LogSender
     /// </summary>
     private void SendPlayLog(int code, int revieveCount, float distance,float score ,int gameTimeSeconds, int coinCollection)
     {
-        InitLog(1);
+        InitLog(_LogType.死亡日志);
         //Score 1231  //分数，0或者空至输入不限长度的数字
         this.SetDeathScore((int)score);
         //Distance 80 //距离，0或者空至输入不限长度的数字
@@ -86,7 +86,7 @@ internal class __LogSender
         //Result 1 //游戏结果，1为成功通关，0为失败
         this.SetDeathResult(code);
 
-        SendLog(1);
+        SendLog(_LogType.死亡日志);
     }
 
 
@@ -102,7 +102,7 @@ internal class __LogSender
     {
         // Type 2 is the consume record. The hero id joins a prefix and the item id, so item 12
         // becomes "1_12" and character 12 becomes "4_12".
-        InitLog(2);
+        InitLog(_LogType.消费日志);
         //HeroId //道具为 1_道具Id，人物为 4_人物Id
 
         this.SetConsumeHeroId((isBuyItem ? "1" : "4") + "_" + itemIdFor);
@@ -121,7 +121,7 @@ internal class __LogSender
         
          // Reached only if the level lookups above did not throw, because this method has no
          // try/catch.
-         SendLog(2);
+         SendLog(_LogType.消费日志);
     }
 
     /// <summary>
@@ -155,7 +155,7 @@ internal class __LogSender
 
             // Type 3 is the charge record. The price is looked up before InitLog, so the record is
             // only opened after the lookup.
-            InitLog(3);
+            InitLog(_LogType.计费日志);
             //ChargeId 1 //商店Id，必须为正整数
             this.SetChargeId(chargeId);
             //HeroId //道具为 1_道具Id，人物为 4_人物Id
@@ -170,7 +170,7 @@ internal class __LogSender
             this.SetChargeMaxLevel(JALDELIX.mInf.GetGameLevel(true));
            
 
-            this.SendLog(3);
+            this.SendLog(_LogType.计费日志);
         }
         catch (Exception e)
         {
@@ -183,7 +183,7 @@ internal class __LogSender
 
     #region logrequest函数
 
-    internal  void InitLog(int logType)
+    internal  void InitLog(_LogType logType)
     {
         if (Application.isEditor)
         {
@@ -195,9 +195,9 @@ internal class __LogSender
         }
         // Must run before the setters for this type. Otherwise their values land in whatever
         // record the native side last opened.
-        mJava.CallStatic("initLogT", logType);
+        mJava.CallStatic("initLogT", (int)logType);
     }
-    internal void SendLog(int logType)
+    internal void SendLog(_LogType logType)
     {
         if (Application.isEditor)
         {
@@ -207,7 +207,7 @@ internal class __LogSender
         {
             return;
         }
-        mJava.CallStatic("sendLog", logType);
+        mJava.CallStatic("sendLog", (int)logType);
     }
 
     /// <summary>
