@@ -46,9 +46,6 @@ public class OnPlayGameSDKCallback : MonoBehaviour
     public void OnPeerJoined(string data)
     {
         SDKMessage message = SDKMessage.Parse(data);
-        // participant is parsed but never passed on; handlers get the raw data string together
-        // with the id list.
-        Dictionary<string, string> participant = __Json.Deserialize(message.data) as Dictionary<string, string>;
 		List<string> ids = new List<string> ();
 		// A missing or non-array "ids" value leaves the list empty rather than null, so listeners
 		// can always iterate it.
@@ -93,7 +90,6 @@ public class OnPlayGameSDKCallback : MonoBehaviour
 	public void OnPeersConnected(string data)
     {
         SDKMessage message = SDKMessage.Parse(data);
-		Dictionary<string, string> participant = __Json.Deserialize(message.data) as Dictionary<string, string>;
 		List<string> ids = new List<string> ();
 		List<object> _ids = (__Json.Deserialize (message.tryGet("ids","")) as List<object>);
 		if (_ids != null) {
@@ -158,7 +154,6 @@ public class OnPlayGameSDKCallback : MonoBehaviour
 	public void OnPeerLeft(string data)
     {
         SDKMessage message = SDKMessage.Parse(data);
-        Dictionary<string, string> participant = __Json.Deserialize(message.data) as Dictionary<string, string>;
 		List<string> ids = new List<string> ();
 		List<object> _ids = (__Json.Deserialize (message.tryGet("ids","")) as List<object>);
 		if (_ids != null) {
@@ -177,7 +172,6 @@ public class OnPlayGameSDKCallback : MonoBehaviour
 	public void OnPeersDisconnected(string data)
     {
         SDKMessage message = SDKMessage.Parse(data);
-		Dictionary<string, string> participant = __Json.Deserialize(message.data) as Dictionary<string, string>;
 		List<string> ids = new List<string> ();
 		List<object> _ids = (__Json.Deserialize (message.tryGet("ids","")) as List<object>);
 		if (_ids != null) {
