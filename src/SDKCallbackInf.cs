@@ -18,8 +18,8 @@ class SDKCallbackInf : MonoBehaviour {
     internal void onMailCountChanged(string data) {
         PrintLog("onMailCountChanged:" + data);
         // Throws on a non-numeric payload; the callback is not reached in that case.
-        int text = int.Parse(data);
-        if (callback != null) callback.OnMailCountChanged(text);
+        int count = int.Parse(data);
+        if (callback != null) callback.OnMailCountChanged(count);
     }
 
     //---------获赠物品------------
@@ -199,8 +199,8 @@ class SDKCallbackInf : MonoBehaviour {
     internal void UseUIMode(string data) {
         PrintLog("UseUIMode:" + data);
         // Throws on a non-numeric payload, so the mode change is not forwarded.
-        int text = int.Parse(data);
-        if (callback != null) callback.UseUIMode(text);
+        int modeId = int.Parse(data);
+        if (callback != null) callback.UseUIMode(modeId);
     }
 }
 
