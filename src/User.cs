@@ -10,11 +10,11 @@ public class User
     {
         // The Java side reports back by object name, so this GameObject's name is passed to
         // initAPI and must stay unique in the scene.
-        var j = new GameObject("JavaCallback11");
+        var receiver = new GameObject("JavaCallback11");
 
         // The callback component is attached before the editor check, so it exists in the editor
         // as well.
-        callback = j.AddComponent<SDKCallbackInf>();
+        callback = receiver.AddComponent<SDKCallbackInf>();
 
 
         if (Application.isEditor)
@@ -36,7 +36,7 @@ public class User
                 Debug.LogError("isHorizontal=" + isHorizontal);
                 // Argument order (activity, orientation, getter, receiver name) must match the
                 // Java signature.
-                mJava.CallStatic("initAPI", activity, isHorizontal, new SDKGetterInf { callback = JALDELIX.mInf }, j.name);
+                mJava.CallStatic("initAPI", activity, isHorizontal, new SDKGetterInf { callback = JALDELIX.mInf }, receiver.name);
             }
         }
     }
@@ -85,7 +85,6 @@ public class User
         }
         if (mJava == null)
             return;
-        var callId = System.DateTime.Now.Ticks + "";
         var goPlatform = GameObject.Find("SDKLinkUI");
 
         var callCB = goPlatform.AddComponent<OnStringResult>();
@@ -217,62 +216,56 @@ public class User
             callback(null, null);
             return;
         }
-        var wa = ja.ToArray();
-        if (wa == null)
-        {
-            callback(null, null);
-            return;
-        }
         var items = new List<GRewardItem>();
-        int itype = -1;
-        int idd = -1;
+        int type = -1;
+        int itemId = -1;
         int count = -1;
-        for (var i = 0; i < wa.Length; i++)
+        for (var i = 0; i < ja.Count; i++)
         {
-            var wall = wa[i].ToString();
+            var entry = ja[i].ToString();
             // An entry with fewer than three parts is left out; an unparsable part stays 0
             // because TryParse writes 0 on failure.
-            var datas = wall.Split('_');
+            var datas = entry.Split('_');
             if (datas.Length < 3)
                 continue;
-            itype = -1;
-            idd = -1;
+            type = -1;
+            itemId = -1;
             count = -1;
-            int.TryParse(datas[0],out itype);
-            int.TryParse(datas[1], out idd);
+            int.TryParse(datas[0],out type);
+            int.TryParse(datas[1], out itemId);
             int.TryParse(datas[2], out count);
-            var gri = new GRewardItem();
-            gri.itemId = idd;
-            gri.count = count;
-            gri.typeId = itype;
-            items.Add(gri);
+            var gReward = new GRewardItem();
+            gReward.itemId = itemId;
+            gReward.count = count;
+            gReward.typeId = type;
+            items.Add(gReward);
             // The item is already in the list, so setting its type afterwards still takes effect.
-            switch (itype)
+            switch (type)
             {
                 case 1:
-                    gri.type = GRewardType.添加物品;
+                    gReward.type = GRewardType.添加物品;
                     break;
                 case 2:
-                    gri.type = GRewardType.升级物品;
+                    gReward.type = GRewardType.升级物品;
                     break;
                 case 3:
                     // For type 3 the id selects the unlock mode; any other id leaves the enum
                     // default, 添加物品.
-                    if(idd==1)
+                    if(itemId==1)
                     {
-                        gri.type = GRewardType.解锁到指定关卡;
+                        gReward.type = GRewardType.解锁到指定关卡;
                     }
-                    else if (idd == 0)
+                    else if (itemId == 0)
                     {
-                        gri.type = GRewardType.解锁后面关卡;
+                        gReward.type = GRewardType.解锁后面关卡;
                     }
-                    else if(idd==-1)
+                    else if(itemId==-1)
                     {
-                        gri.type = GRewardType.开启全关卡;
+                        gReward.type = GRewardType.开启全关卡;
                     }
                     break;
                 default:
-                    gri.type = GRewardType.类型未知;
+                    gReward.type = GRewardType.类型未知;
                     break;
             }
         }
@@ -302,11 +295,9 @@ public class User
         // The editor reports one unread mail so badge UI can be seen without a device.
         if (Application.isEditor)
             return 1;
-        var num = 0;
         if (mJava == null)
             return 0;
-        num = mJava.CallStatic<int>("getNeverReadMailNum");
-        return num;
+        return mJava.CallStatic<int>("getNeverReadMailNum");
     }
 
     void SynaData()
