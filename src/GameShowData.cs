@@ -54,7 +54,7 @@ public class GameShowData
             };
             return result;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return null;
         }
@@ -85,7 +85,7 @@ public class GameShowData
             };
             return result;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             return null;
         }

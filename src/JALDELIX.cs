@@ -433,7 +433,7 @@ public class JALDELIX
                 }
             }
         }
-        catch (System.Exception e)
+        catch (System.Exception)
         {
         }
         return ret;
